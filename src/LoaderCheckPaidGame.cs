@@ -37,5 +37,6 @@ public class LoaderCheckPaidGame : MonoBehaviour
 
     void count()
     {
+        slider.sliderValue = loadOp.progress;
     }
 }
