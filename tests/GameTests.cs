@@ -108,6 +108,8 @@ public class GameTests
         buttons.gameOverPanel = Make("GameOver");
         buttons.HUD = Make("HUD");
         buttons.gamePlay = Make("GamePlay");
+        foreach (GameObject panel in new[] { buttons.pause, buttons.help, buttons.gameOverPanel })
+            panel.SetActiveRecursively(false);
 
         ui.SendMessage("ButtonPause");
         Assert.Equal(0, Time.timeScale);
