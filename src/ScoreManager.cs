@@ -54,7 +54,6 @@ public class ScoreManager : MonoBehaviour {
 
         TimeLeft -= 1;
         UIManager.Instance.Timer.text = "Time Left : " + TimeLeft.ToString();
-        UIManager.Instance.Timer.text = string.Empty;
     }
 
     void  Update()

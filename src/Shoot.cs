@@ -210,9 +210,9 @@ public class Shoot : MonoBehaviour {
         }
         
         
-        // This uses the hoop's world position, not its offset from the player. If both tests pass,
-        // the Hoop2 block runs last and wins.
-        if(Vector3.Dot(Hoop1.transform.position, Camera.mainCamera.transform.forward) > 2)
+        // A hoop counts as looked at when its offset from the player lies more than 2 units ahead.
+        // If both tests pass, the Hoop2 block runs last and wins.
+        if(Vector3.Dot(Hoop1.transform.position - transform.position, Camera.mainCamera.transform.forward) > 2)
         {   
             lookingHoop2 = false;
             lookingHoop1 = true;
@@ -224,7 +224,7 @@ public class Shoot : MonoBehaviour {
             }
         }
         
-        if(Vector3.Dot(Hoop2.transform.position, Camera.mainCamera.transform.forward) > 2)
+        if(Vector3.Dot(Hoop2.transform.position - transform.position, Camera.mainCamera.transform.forward) > 2)
         {
             lookingHoop2 = true;
             lookingHoop1 = false;

@@ -6,6 +6,7 @@ public class SliderJump : MonoBehaviour {
 
     bool sliding;
     bool canSlide;
+    bool frozen;
 
     BuggyCar Skater;
 
@@ -15,15 +16,18 @@ public class SliderJump : MonoBehaviour {
     {
         if (sliding)
         {
-            r.AddRelativeForce(new Vector3(0f, 3000f, 0f));
+            r.AddRelativeForce(new Vector3(0f, upForce, 0f));
             // While sliding, height and all rotation are frozen, so the buggy only moves
             // horizontally.
             r.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+            frozen = true;
         }
 
-        else
+        else if (frozen)
         {
+            // Released once when the slide ends, so a speed boost's lock on the buggy holds.
             r.constraints = RigidbodyConstraints.None;
+            frozen = false;
         }
     }
 	// Use this for initialization

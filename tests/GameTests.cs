@@ -213,6 +213,7 @@ public class GameTests
         GameObject zone = Make("Boost"), nextZone = Make("Boost2");
         zone.AddComponent<SpeedBoost>().upForce = 500;
         nextZone.AddComponent<SpeedBoost>();
+        Make("Rail").AddComponent<SliderJump>();
         Engine.Frame(0.25f);
 
         body.velocity = new Vector3(0, 0, 4);
@@ -225,6 +226,7 @@ public class GameTests
         Assert.Equal(200, car.torque);
         Assert.Equal(500, car.upForce);
         Run(0.75f);
+        Assert.Equal(RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ, body.constraints);
         nextZone.SendMessage("OnTriggerEnter", body.collider);
         Assert.Equal(200, car.torque);
         Run(0.25f);
@@ -372,6 +374,12 @@ public class GameTests
 
         Assert.True(shoot.lookingHoop1);
         Assert.Equal(5, shoot.distanceHoop1, 3);
+
+        // The same court and player, laid 30 units further along.
+        foreach (string tag in new[] { "Aro1", "Aro2", "Player" })
+            GameObject.FindWithTag(tag).transform.position += new Vector3(0, 0, 30);
+        Engine.Frame(0.25f);
+        Assert.True(shoot.lookingHoop1 && !shoot.lookingHoop2);
     }
 
     [Fact]
@@ -485,6 +493,7 @@ public class GameTests
 
         Run(0.75f);
         Assert.Equal(2, scores.TimeLeft);
+        Assert.Equal("Time Left : 2", ui.Timer.text);
         Assert.True(GameManager.Instance.CanPlay);
         Run(2.25f);
         Assert.Equal(0, scores.TimeLeft);
