@@ -33,7 +33,7 @@ public class Shoot : MonoBehaviour {
     public float distanceHoop1;
     public float distanceHoop2;
     
-    public int a;
+    public int soundState;
     public int decisionFestejo;
     public int counterAgarralaBola;
     
@@ -72,7 +72,7 @@ public class Shoot : MonoBehaviour {
         
 		power = 0;
         
-        a = 0;
+        soundState = 0;
         
         // Channels are added to the main camera, so all clips play from the listener's position.
         _channels = new List<AudioSource>();
@@ -84,13 +84,13 @@ public class Shoot : MonoBehaviour {
     }
     
     void Update () {
-	    // The field a is a small state flag: 0 before the countdown ends, 1 after a throw or once
+	    // soundState is a small state flag: 0 before the countdown ends, 1 after a throw or once
 	    // the countdown ends, and 2 once the held-ball clip or the bell has played. Each check
 	    // below fires a clip only once per state change.
-	    if(hudScript.showTimerToStart == false && a == 0)
+	    if(hudScript.showTimerToStart == false && soundState == 0)
         {
             PlaySound(1, 0.2f);
-            a = 1;
+            soundState = 1;
         }
         if(hudScript.gameOver == false)
         {
@@ -100,12 +100,12 @@ public class Shoot : MonoBehaviour {
         {
             playerLookY.enabled = false;
             
-            // The bell plays once at game over, and only when a is 1, which is the state after a
-            // throw.
-            if(a == 1)
+            // The bell plays once at game over, and only when soundState is 1, which is the state
+            // after a throw.
+            if(soundState == 1)
             {
                 PlaySound(4, 1);
-                a = a+1;
+                soundState = soundState+1;
             }
         }
         
@@ -124,10 +124,10 @@ public class Shoot : MonoBehaviour {
             
             if(soundCount == true)
             {
-                if(a == 1)
+                if(soundState == 1)
                 {
                     PlaySound(0, 1);
-                    a = 2;
+                    soundState = 2;
                 }
             }
             else
@@ -187,10 +187,10 @@ public class Shoot : MonoBehaviour {
                 
                 soundCount = false;
                 
-                // Setting a back to 1 lets the held-ball clip play again on the next catch.
+                // Setting soundState back to 1 lets the held-ball clip play again on the next catch.
                 counterAgarralaBola = counterAgarralaBola + 1;
                 
-                a = 1;
+                soundState = 1;
             }
         }
         
