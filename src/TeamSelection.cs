@@ -3,7 +3,7 @@ using UnityEngine;
 public class TeamSelection : MonoBehaviour {
 
 	public int escudo;
-	private int i;
+	private int hoverCount;
 	public Texture2D escudoUnico;
 	public GameObject hud;
 	public HUD hudScript;
@@ -31,11 +31,11 @@ public class TeamSelection : MonoBehaviour {
 	{
 		// The counter keeps the tint and hover sound to once per hover, since OnMouseOver fires
 		// every frame; OnMouseExit resets it.
-		if( i < 1)
+		if( hoverCount < 1)
 		{
 			renderer.material.color = Color.green;
 			soundScript.PlaySound(0,0.5f);
-			i++;
+			hoverCount++;
 		}
 	}
 
@@ -46,7 +46,7 @@ public class TeamSelection : MonoBehaviour {
 			renderer.material.color = Color.gray;
 		else
 			renderer.material.color = Color.white;
-		i=0;
+		hoverCount=0;
 	}
 
 	void OnMouseDown()
