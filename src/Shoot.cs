@@ -89,7 +89,7 @@ public class Shoot : MonoBehaviour {
 	    // below fires a clip only once per state change.
 	    if(hudScript.showTimerToStart == false && soundState == 0)
         {
-            PlaySound(1, 0.2f);
+            PlaySound(ID_Bounce, 0.2f);
             soundState = 1;
         }
         if(hudScript.gameOver == false)
@@ -104,7 +104,7 @@ public class Shoot : MonoBehaviour {
             // after a throw.
             if(soundState == 1)
             {
-                PlaySound(4, 1);
+                PlaySound(ID_Bell, 1);
                 soundState = soundState+1;
             }
         }
@@ -126,14 +126,14 @@ public class Shoot : MonoBehaviour {
             {
                 if(soundState == 1)
                 {
-                    PlaySound(0, 1);
+                    PlaySound(ID_BackgroundMusic, 1);
                     soundState = 2;
                 }
             }
             else
             {
                 soundCount = false;
-                StopSound(0);
+                StopSound(ID_BackgroundMusic);
             }
             
             handsG.SetActiveRecursively(true);
@@ -142,7 +142,7 @@ public class Shoot : MonoBehaviour {
             if (Input.GetMouseButton(0))
             {
                 soundCount = false;
-                StopSound(0);
+                StopSound(ID_BackgroundMusic);
                 hands.animation.Play("Pre2");
                 
                 // Power counts the seconds the button is held, capped at 1. For example, holding
@@ -247,14 +247,14 @@ public class Shoot : MonoBehaviour {
         // countdown.
         if(hudScript.showTimerToStart == true)
         {
-            if(id == 3)
+            if(id == ID_Last5secToStart)
             {
                 _channels[0].clip = clips[id];
                 _channels[0].Play();
                  _channels[0].volume = volumen;
             }
         }
-        else if(id == 1)
+        else if(id == ID_Bounce)
         {
             _channels[0].clip = clips[id];
             _channels[0].Play();
@@ -262,7 +262,7 @@ public class Shoot : MonoBehaviour {
             _channels[0].volume = volumen;
         }
         
-        if(id == 0)
+        if(id == ID_BackgroundMusic)
         {
             _channels[1].clip = clips[id];
             _channels[1].Play();
@@ -270,14 +270,14 @@ public class Shoot : MonoBehaviour {
              _channels[1].volume = volumen;
         }
         
-        if(id == 2)
+        if(id == ID_Yeah)
         {
             _channels[2].clip = clips[id];
             _channels[2].Play();
              _channels[2].volume = volumen;
         }
         
-        if(id == 6)
+        if(id == ID_Last10sec)
         {
             _channels[5].clip = clips[id];
             _channels[5].Play();
@@ -285,14 +285,14 @@ public class Shoot : MonoBehaviour {
         }
         
         
-        if(id == 4)
+        if(id == ID_Bell)
         {
             _channels[3].clip = clips[id];
             _channels[3].Play();
              _channels[3].volume = volumen;
         }
         
-        if(id == 5)
+        if(id == ID_Cheer)
         {
             // Random.Range with ints excludes 4, so the result is 0 to 3, and the cheer plays
             // about half the time.

@@ -34,7 +34,7 @@ public class TeamSelection : MonoBehaviour {
 		if( hoverCount < 1)
 		{
 			renderer.material.color = Color.green;
-			soundScript.PlaySound(0,0.5f);
+			soundScript.PlaySound(SoundManager.ID_Click,0.5f);
 			hoverCount++;
 		}
 	}
@@ -51,7 +51,7 @@ public class TeamSelection : MonoBehaviour {
 
 	void OnMouseDown()
 	{	
-		soundScript.PlaySound(1,0.5f);
+		soundScript.PlaySound(SoundManager.ID_Volver,0.5f);
 		if(escudo == 20){
 			menuEntero.animation.Play("AnimacionAEscudos");}
 		if(escudo == 21){
