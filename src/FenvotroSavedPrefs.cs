@@ -36,8 +36,7 @@ public class FenvotroSavedPrefs : MonoBehaviour
         int seconds = Mathf.FloorToInt(bestTimeFloat - minutes * 60);
 
 
-        string bestTime = string.Format("{0:0}:{1:00}", minutes, seconds);
-        return bestTime;
+        return string.Format("{0:0}:{1:00}", minutes, seconds);
     }
     static public string SaveBestTimeAsString(float lastTime, string fileName)
     {
@@ -54,7 +53,6 @@ public class FenvotroSavedPrefs : MonoBehaviour
             Debug.Log("Saving  " + fileName + " with time of " + lastTime);
             PlayerPrefs.SetFloat(fileName, lastTime);
             PlayerPrefs.Save();
-            bestTimeFloat = lastTime;
 
             return "New Best Time!";
       
@@ -69,14 +67,11 @@ public class FenvotroSavedPrefs : MonoBehaviour
 
     static public string ConvertFloatToMinsSecs(float countDown)
     {
-        string bestTime;
-
         int minutes = Mathf.FloorToInt(countDown / 60F);
         int seconds = Mathf.FloorToInt(countDown - minutes * 60);
 
 
-        bestTime = string.Format("{0:0}:{1:00}", minutes, seconds);
-        return bestTime;
+        return string.Format("{0:0}:{1:00}", minutes, seconds);
     }
 
     /// <summary>
